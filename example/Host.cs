@@ -20,6 +20,7 @@ public partial class Host
     {
         CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         Engine.Reset(SceneNames);
+        UnityEngine.Random.InitState(1);
         SceneManager.sceneLoaded += (loaded, mode) => Build(loaded.name);
         Application.quitting += () => Ended = true;
         Engine.Load(scene);

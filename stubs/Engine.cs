@@ -274,7 +274,8 @@ namespace UnityEngine
 
     public static class Random
     {
-        static readonly System.Random random = new();
+        static System.Random random = new();
+        public static void InitState(int seed) => random = new System.Random(seed);
         public static int Range(int minInclusive, int maxExclusive) => random.Next(minInclusive, maxExclusive);
     }
 }

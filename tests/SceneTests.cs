@@ -43,6 +43,9 @@ public class SceneTests
         Assert.Contains("timeScale=0", host.Do("key Escape"));
         host.Do("wait 1");
         Assert.Equal(0f, black.GetAlpha());
+        Find<FadeIn>().FadingIn();
+        host.Do("wait 1");
+        Assert.Equal(1f, black.GetAlpha(), 3);
     }
 
     [Fact]
@@ -88,7 +91,7 @@ public class SceneTests
     {
         var host = In("Level 2");
         Assert.Contains("timer 3", host.Do("wait 0.02"));
-        Assert.Contains("timer 0", host.Do("wait 5.9"));
+        Assert.Contains("timer 0 |", host.Do("wait 5.9"));
         Assert.Contains("timer 00", host.Do("wait 0.2"));
         host.Do("wait 1.1");
         Assert.Equal("Main Menu", Scene);
