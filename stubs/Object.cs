@@ -149,16 +149,15 @@ namespace UnityEngine
     {
         public Vector3 localPosition;
         public Quaternion localRotation = Quaternion.identity;
-        Transform parentTransform;
         internal readonly List<Transform> children = new();
 
-        public Transform parent => parentTransform;
+        public Transform parent { get; private set; }
 
         public void SetParent(Transform newParent)
         {
             var (worldPosition, worldRotation) = (position, rotation);
-            parentTransform?.children.Remove(this);
-            parentTransform = newParent;
+            parent?.children.Remove(this);
+            parent = newParent;
             newParent?.children.Add(this);
             position = worldPosition;
             rotation = worldRotation;
