@@ -115,14 +115,9 @@ namespace UnityEngine
             return method?.Invoke(behaviour, method.GetParameters().Length == 0 ? null : args);
         }
 
+        // The scripts destroy whole objects only.
         internal static void Remove(Object obj)
         {
-            if (obj is Component component)
-            {
-                component.gameObject.components.Remove(component);
-                component.destroyed = true;
-                return;
-            }
             var gameObject = (GameObject)obj;
             foreach (var child in gameObject.transform.children)
             {

@@ -38,7 +38,7 @@ namespace UnityEngine
             {
                 foreach (var field in pair.Key.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
                 {
-                    if ((field.IsPublic || field.IsDefined(typeof(SerializeField))))
+                    if (field.IsPublic || field.IsDefined(typeof(SerializeField)))
                     {
                         var value = field.GetValue(pair.Key);
                         field.SetValue(pair.Value, value is Object part && map.TryGetValue(part, out var copy) ? copy : value);
