@@ -22,6 +22,7 @@ namespace UnityEngine
         internal static string[] scenes = { };
         internal static int activeScene, pendingScene = -1;
         internal static double time;
+        internal static long frame;
 
         // Leaves nothing of an earlier run: objects, waits, time, input and the host's handlers.
         public static void Reset(params string[] sceneNames)
@@ -51,6 +52,7 @@ namespace UnityEngine
 
         public static void Step()
         {
+            frame++;
             Time.deltaTime = FrameTime * Time.timeScale;
             time += Time.deltaTime;
             for (var waiting = Behaviours(b => !b.started); waiting.Count > 0; waiting = Behaviours(b => !b.started))
@@ -93,7 +95,7 @@ namespace UnityEngine
 
         static void Send(string message)
         {
-            foreach (var behaviour in Behaviours(b => b.started))
+            foreach (var behaviour in Behaviours(b => b.started && b.enabled))
             {
                 if (Live(behaviour))
                 {
@@ -136,6 +138,7 @@ namespace UnityEngine
         readonly MonoBehaviour owner;
         readonly IEnumerator routine;
         object wait;
+        long yieldFrame;
         double resumeAt;
         internal bool done;
 
@@ -154,6 +157,7 @@ namespace UnityEngine
                 return this;
             }
             wait = routine.Current;
+            yieldFrame = Engine.frame;
             if (wait is WaitForSeconds seconds)
             {
                 resumeAt = Engine.time + seconds.seconds;
@@ -173,7 +177,7 @@ namespace UnityEngine
             {
                 Stop();
             }
-            else if (wait switch { WaitForSeconds => Engine.time >= resumeAt - Engine.Slack, WaitUntil until => until.predicate(), Coroutine other => other.done, _ => true })
+            else if (wait switch { WaitForSeconds => Engine.time >= resumeAt - Engine.Slack, WaitUntil until => until.predicate(), Coroutine other => other.done, _ => Engine.frame > yieldFrame })
             {
                 Next();
             }
@@ -210,6 +214,7 @@ namespace UnityEngine
 
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
         public static bool GetKeyUp(KeyCode key) => up.Contains(key);
+        public static bool GetMouseButton(int button) => held.Contains(KeyCode.Mouse0 + button);
         public static bool GetMouseButtonDown(int button) => GetKeyDown(KeyCode.Mouse0 + button);
         public static bool GetMouseButtonUp(int button) => GetKeyUp(KeyCode.Mouse0 + button);
         public static float GetAxisRaw(string axisName) => axes.GetValueOrDefault(axisName);

@@ -191,6 +191,7 @@ namespace UnityEngine
     public class MonoBehaviour : Component
     {
         internal bool awoken, started;
+        public bool enabled = true;
 
         internal void Wake()
         {
