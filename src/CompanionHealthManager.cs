@@ -18,13 +18,12 @@ public class CompanionHealthManager : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // This runs every frame, so GameOver is called again on each frame while health stays at
-        // or below zero.
+        // GameOver runs once here, because disabling this component stops Update.
         if (currentHealth <= 0)
         {
             animator.SetBool("dead", true);
             gameManager.GameOver();
-
+            enabled = false;
         }
     }
 

@@ -21,10 +21,9 @@ public class CountdownController : MonoBehaviour
         {
             // Shows whole seconds: 4.6 shows as 5.
             timer.text = Mathf.Round(countdownTime).ToString();
-            // Each wait lasts at least one frame, but only 0.01 is subtracted per wait, so the
-            // count follows frames as well as seconds.
-            yield return new WaitForSeconds(0.01f);
-            countdownTime -= 0.01f;
+            // Each frame takes its own length off, so the count follows seconds at any frame rate.
+            yield return null;
+            countdownTime -= Time.deltaTime;
         }
 
         timer.text = "00";

@@ -32,7 +32,8 @@ public class EnemyController : MonoBehaviour
             agent.SetDestination(target.transform.position);
         }
 
-        else
+        // The reaction stops the agent, so one hit starts one reaction.
+        else if (!agent.isStopped)
         {
             StartCoroutine("PlayDamageAnimation");
         }

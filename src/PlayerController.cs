@@ -41,7 +41,8 @@ public class PlayerController : MonoBehaviour
                 Rifle.isFiring = true;
             }
 
-            if (Input.GetMouseButtonUp(0))
+            // Reading the held button, not its release, also stops the guns after a release made while paused.
+            if (!Input.GetMouseButton(0))
             {
                 Pistol.isFiring = false;
                 Rifle.isFiring = false;
@@ -118,6 +119,8 @@ public class PlayerController : MonoBehaviour
             // Setting isPaused freezes movement and input during the level transition.
             finished = true;
             isPaused = true;
+            Pistol.isFiring = false;
+            Rifle.isFiring = false;
             gameManager.NextLevel();
         }
     }

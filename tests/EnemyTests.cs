@@ -57,6 +57,11 @@ public class EnemyTests
         Assert.False(agent.isStopped);
         Assert.False(enemy.animator.GetBool("TakeDamage"));
         Assert.True(enemy.hitZone.activeSelf);
+        host.Do("wait 0.4");
+        host.Do("key Mouse0");
+        host.Do("touch Bullet Enemy");
+        host.Do("wait 0.5");
+        Assert.True(agent.isStopped);
     }
 
     [Fact]
@@ -138,6 +143,10 @@ public class EnemyTests
         var state = host.Do("wait 0.02");
         Assert.Contains("companion 0 dead", state);
         Assert.Contains("death on Begin", state);
+        var transition = Find<GameManager>().deathLoader.transition;
+        transition.SetBool("Begin", false);
+        host.Do("wait 0.1");
+        Assert.False(transition.GetBool("Begin"));
     }
 
     [Fact]

@@ -140,6 +140,8 @@ public class PlayerTests
         Assert.Equal(position, player.transform.position);
         host.Do("wait 0.6");
         Assert.Equal("Dialogue", Scene);
+        host = In("Level 1", "press Mouse0", "touch Player Finish", "release Mouse0");
+        Assert.Contains("mag 11", host.Do("wait 0.5"));
     }
 
     [Fact]
@@ -158,5 +160,7 @@ public class PlayerTests
         state = host.Do("click Resume");
         Assert.Contains("timeScale=1", state);
         Assert.Contains("pause off", state);
+        host = In("Level 1", "press Mouse0", "key Escape", "release Mouse0", "key Escape");
+        Assert.Contains("mag 11", host.Do("wait 1"));
     }
 }

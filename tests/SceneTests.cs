@@ -91,7 +91,7 @@ public class SceneTests
     {
         var host = In("Level 2");
         Assert.Contains("timer 3", host.Do("wait 0.02"));
-        Assert.Contains("timer 0 |", host.Do("wait 5.9"));
+        Assert.Contains("timer 0 |", host.Do("wait 2.9"));
         Assert.Contains("timer 00", host.Do("wait 0.2"));
         host.Do("wait 1.1");
         Assert.Equal("Main Menu", Scene);
@@ -107,7 +107,7 @@ public class SceneTests
             ("click StartGame, wait 1.1", "Level 1"),
             ("touch Player Finish, wait 1.1", "Dialogue"),
             ("wait 3, key Space, wait 2, key Space, wait 1.1", "Level 2"),
-            ("wait 7.2", "Main Menu"),
+            ("wait 4.2", "Main Menu"),
         })
         {
             Array.ForEach(commands.Split(", "), command => host.Do(command));
