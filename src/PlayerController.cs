@@ -41,7 +41,8 @@ public class PlayerController : MonoBehaviour
                 Rifle.isFiring = true;
             }
 
-            // Reading the held button, not its release, also stops the guns after a release made while paused.
+            // Reading the held button, not its release, also stops the guns after a release made
+            // while paused.
             if (!Input.GetMouseButton(0))
             {
                 Pistol.isFiring = false;
