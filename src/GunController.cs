@@ -50,7 +50,7 @@ public class GunController : MonoBehaviour
                     // fireRate is seconds between shots: 0.1 gives about ten shots per second.
                     fireCounter = fireRate; 
 
-                    BulletController newBullet = Instantiate(bullet, firePoint.position, firePoint.rotation) as BulletController;
+                    BulletController newBullet = Instantiate(bullet, firePoint.position, firePoint.rotation);
                     gunsound.Play();
                     gunshot.Play();
 
